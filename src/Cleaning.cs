@@ -1,0 +1,104 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Cleaning : MonoBehaviour
+{
+    public bool CleaningToolSelected;
+    public int ActiveToolID; // 0 = Broom; 1 = Poop; 2 = WaterBowl;
+    private Vector3 startLinePos;
+
+    public void CleaningToolActive()
+    {
+        if(tag == "CurrentCleaningTool")
+        {
+            CleaningToolSelected = !CleaningToolSelected;
+        }
+        else
+        {
+            CleaningToolSelected = false;
+        }
+    }
+
+    public IEnumerator BroomCleaning(GameObject bowl)
+    {
+        GameObject toSpawn = GlobalSpriteStorage.Broom;
+        GameObject newBroom = Instantiate(toSpawn, bowl.transform.position + (Vector3.up / 2), Quaternion.identity);
+
+        yield return new WaitForSeconds(1f); // Wait for a second before removing the broom
+        Destroy(newBroom);
+    }
+    public IEnumerator PoopCleaning(GameObject poop)
+    {
+        GameObject toSpawn = GlobalSpriteStorage.BroomPoop;
+        GameObject newBroom = Instantiate(toSpawn, poop.transform.position, Quaternion.identity);
+
+        yield return new WaitForSeconds(1f); // Wait for a second before removing the broom
+        Destroy(newBroom);
+    }
+
+    void Update()
+    {
+        if (CleaningToolSelected)
+        {
+            Image buttonImage = GetComponent<Image>();
+            if (buttonImage != null)
+            {
+                Color darkerShade = new Color(0.5f, 0.5f, 0.5f); 
+                buttonImage.color = darkerShade;
+            }
+        }
+        else
+        {
+            Image buttonImage = GetComponent<Image>();
+            if (buttonImage != null)
+            {
+                buttonImage.color = Color.white;
+            }
+        }
+        if (Input.GetMouseButtonDown(0) && CleaningToolSelected)
+        {
+            Debug.Log("trigger");
+            RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+
+            if (hit.collider != null && hit.collider.gameObject.layer == LayerMask.NameToLayer("Contamination"))
+            {
+                GameObject foodBowl = hit.collider.gameObject;
+                string spriteName = hit.collider.gameObject.name;
+                switch (ActiveToolID)
+                {
+                    case 0:
+                        if (spriteName.Contains("FoodBowl"))
+                        {
+                            StartCoroutine(BroomCleaning(foodBowl));
+                            foodBowl.layer = LayerMask.NameToLayer("Default");
+                            foodBowl.GetComponent<SpriteRenderer>().sprite = GlobalSpriteStorage.emptyFoodBowl;
+                            foodBowl.tag = "FoodBowl";
+                        }
+                        break;
+                    case 1:
+                        if (spriteName.Contains("Poop"))
+                        {
+                            StartCoroutine(PoopCleaning(foodBowl));
+                            Destroy(hit.collider.gameObject);
+                        }
+                        break;
+                    case 2:
+                        if (spriteName.Contains("WaterBowl"))
+                        {
+                            foodBowl.layer = LayerMask.NameToLayer("Default");
+                            foodBowl.GetComponent<SpriteRenderer>().sprite = GlobalSpriteStorage.emptyWaterBowl;
+                            foodBowl.tag = "WaterBowl";
+                        }
+                        break;
+                }
+
+
+                Debug.Log("Clicked on object with 'Contamination' layer");
+
+                CleaningToolSelected = false;
+            }
+        }
+    }
+}
