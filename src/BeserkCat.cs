@@ -43,7 +43,7 @@ public class BeserkCat : MonoBehaviour
 
         if (isBeserk && target == null)
         {
-            FindAndBerserk();
+            StartCoroutine(FindAndBerserk());
         }
     }
 
