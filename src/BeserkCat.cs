@@ -14,10 +14,12 @@ public class BeserkCat : MonoBehaviour
     [Header("Beserk Conditions")]
     public float timeUntilBeserk ;
     public bool isBeserk;
+    private float initialTimeUntilBeserk;
     void Start()
     {
         catSpriteRenderer = GetComponent<SpriteRenderer>();
         catMovement = GetComponent<CatMovement>();
+        initialTimeUntilBeserk = timeUntilBeserk;
     }
 
     void Update()
@@ -38,7 +40,7 @@ public class BeserkCat : MonoBehaviour
 
         } else
         {
-            timeUntilBeserk = 0;
+            timeUntilBeserk = initialTimeUntilBeserk;
         }
 
         if (isBeserk && target == null)

@@ -161,7 +161,7 @@ public class CatMovement : MonoBehaviour
             if (filledFoodBowls.Length > 0)
             {
                 destination = filledFoodBowls[0].transform;
-                float distance = Vector3.Distance(transform.position, filledFoodBowls[0].transform.position);
+                float distance = float.MaxValue;
                 foreach (GameObject bowl in filledFoodBowls)
                 {
                     if (bowl.layer == LayerMask.NameToLayer("Default"))
@@ -202,7 +202,7 @@ public class CatMovement : MonoBehaviour
             if (filledWaterBowls.Length > 0)
             {
                 destination = filledWaterBowls[0].transform;
-                float distance = Vector3.Distance(transform.position, filledWaterBowls[0].transform.position);
+                float distance = float.MaxValue;
                 foreach (GameObject bowl in filledWaterBowls)
                 {
                     Debug.Log(bowl.name);
@@ -271,6 +271,7 @@ public class CatMovement : MonoBehaviour
                     LocationSecured = false;
                     collision.gameObject.tag = "FoodBowl";
                     SnapToBowl(collision.gameObject);
+                    destination = collision.transform;
                     StartCoroutine(Feed());
                 }
                 break;
@@ -282,6 +283,7 @@ public class CatMovement : MonoBehaviour
                         LocationSecured = false;
                         collision.gameObject.tag = "WaterBowl";
                         SnapToBowl(collision.gameObject);
+                        destination = collision.transform;
                         StartCoroutine(Drink());
                     } else
                     {

@@ -11,6 +11,7 @@ public class CleanlinessBar : MonoBehaviour
     public bool everythingIsClean;
 
     public List<Collider2D> processedObjects = new List<Collider2D>();
+    private int reductions, recoveries; // counted apart from the bar, whose clamping would lose drops
     private void Start()
     {
         if (cleanlinessImage == null)
@@ -66,12 +67,14 @@ public class CleanlinessBar : MonoBehaviour
 
     void ReduceFillAmount()
     {
-        cleanlinessImage.fillAmount = Mathf.Max(0f, cleanlinessImage.fillAmount - reductionAmount);
+        reductions++;
+        cleanlinessImage.fillAmount = Mathf.Max(0f, 1f - (reductions * reductionAmount - recoveries * recoveryAmount));
     }
 
     void RecoverCleanliness()
     {
-        cleanlinessImage.fillAmount = Mathf.Min(1f, cleanlinessImage.fillAmount + recoveryAmount);
+        recoveries++;
+        cleanlinessImage.fillAmount = Mathf.Min(1f, 1f - (reductions * reductionAmount - recoveries * recoveryAmount));
     }
 
     bool IsObjectOnContaminationLayer(Collider2D obj)

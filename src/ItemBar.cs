@@ -23,7 +23,8 @@ public class ItemBar : MonoBehaviour
     public GameObject waterbottle;
     public GameObject foodbag;
     /// <summary>
-    /// The UI button that started the current drag; non-null means an item is held.
+    /// The UI button that started the current drag; non-null, with selectedItem set, means an item
+    /// is held.
     /// </summary>
     public GameObject selectedObject; 
     /// <summary>
@@ -32,7 +33,7 @@ public class ItemBar : MonoBehaviour
     /// </summary>
     public GameObject check;  //used a reference but not actual game object, for switching purposes
     /// <summary>
-    /// The spawned world object that follows the cursor.
+    /// The spawned world object that follows the cursor; null while a placed one bounces.
     /// </summary>
     public GameObject selectedItem;
     public string hold;
@@ -73,6 +74,8 @@ public class ItemBar : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
 
         Destroy(selectedItem);
+        // An item spawned and held meanwhile keeps its selection.
+        if (this.selectedItem != null) yield break;
         // Clearing selectedObject and check sends the next step back to the spawning branch.
         selectedObject = null;
         check = null;
@@ -89,7 +92,7 @@ public class ItemBar : MonoBehaviour
     public void OnObjectClick(RaycastHit2D hit, Vector2 raycastOrigin)
     {
         // Check if an object is already selected
-        if (selectedObject != null)
+        if (selectedObject != null && selectedItem != null)
         {   
             //Selected item moves with the position of mouse cursor
             selectedItem.transform.position = raycastOrigin;
@@ -108,6 +111,7 @@ public class ItemBar : MonoBehaviour
                         if(hit.collider.gameObject.tag == "FoodBowl"){
                         
                             StartCoroutine(PlayAnim(selectedItem));
+                            selectedItem = null;
                             //changes sprite to indicate item has been placed and tag to filleBowls so the cats know food is placed, not empty bowl anymore
                             currentObj.GetComponent<SpriteRenderer>().sprite = GlobalSpriteStorage.fullFoodBowl;
                             // Retagging also means a later food drop on this bowl no longer
@@ -134,6 +138,7 @@ public class ItemBar : MonoBehaviour
                         if(hit.collider.gameObject.tag == "WaterBowl"){
                             //destroys the item brought from item bar and starts the animation, so the process could appear more smooth
                             StartCoroutine(PlayAnim(selectedItem));
+                            selectedItem = null;
                             //changes sprite to indicate item has been placed and tag to filleBowls so the cats know water is placed, not empty bowl anymore
                             currentObj.GetComponent<SpriteRenderer>().sprite = GlobalSpriteStorage.fullWaterBowl;
                             // WaterStagnation starts counting toward stale water once it sees this

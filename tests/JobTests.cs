@@ -92,8 +92,11 @@ public class JobTests
         Assert.Equal("filledFoodBowls", bowl.tag);
         Assert.True(cat.destination == bowl.transform && cat.LocationSecured);
 
-        var bag = Play.Get<ItemBar>("ItemBar").selectedItem;
+        var bag = Play.Find("FoodBag(Clone)");
         Assert.True(bag.GetComponent<Animator>().GetBool("AnimActive"));
+        Play.ClickOn(Play.Find("FoodBowl (1)"));
+        Assert.Equal("FoodBowl", Play.Find("FoodBowl (1)").tag);
+        Assert.Equal(bowl.transform.position + Vector3.up / 2, bag.transform.position);
         Game.Wait(1.6f);
         Assert.True(bag == null);
         var fresh = Play.Find("FoodBag(Clone)");
@@ -104,6 +107,10 @@ public class JobTests
         Play.Fill("Water", "WaterBowl (1)");
         Assert.Equal("filledWaterBowls", Play.Find("WaterBowl (1)").tag);
         Assert.Equal("filledWaterBowl", Play.Find("WaterBowl (1)").GetComponent<SpriteRenderer>().sprite.name);
+        Game.Press("Food");
+        Game.Wait(1.6f);
+        Assert.Single(Engine.ActiveObjects(), o => o.name == "FoodBag(Clone)" || o.name == "WaterBottle(Clone)");
+        Assert.Equal("FoodBag(Clone)", Play.Get<ItemBar>("ItemBar").selectedItem.name);
     }
 
     [Fact]
@@ -208,6 +215,15 @@ public class JobTests
         Assert.InRange(bar.fillAmount, 0.39f, 0.41f);
         Play.Clean("WaterTool", Play.Find("WaterBowl"));
         Assert.InRange(bar.fillAmount, 0.69f, 0.71f);
+
+        var poops = new GameObject[4];
+        for (int i = 0; i < poops.Length; i++)
+            poops[i] = Object.Instantiate(Play.CatPrefab.contamination, new Vector3(2 * i - 7, -3), Quaternion.identity);
+        Engine.Frame();
+        Assert.Equal(0, bar.fillAmount);
+        foreach (var poop in poops) Play.Clean("PoopTool", poop);
+        Assert.InRange(bar.fillAmount, 0.69f, 0.71f);
+        Assert.False(Play.Get<CleanlinessBar>("CleanlinessBar").everythingIsClean);
     }
 
     [Fact]

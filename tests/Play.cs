@@ -55,9 +55,11 @@ static class Play
 
     public static void ClickOn(GameObject target) => Game.Click(target.transform.position.x, target.transform.position.y);
 
+    // Waits, as a player would, for a fresh item once the last one placed has bounced.
     public static void Fill(string item, string bowl)
     {
         Game.Press(item);
+        Until(() => Get<ItemBar>("ItemBar").selectedItem != null, 2);
         ClickOn(Find(bowl));
     }
 
