@@ -70,7 +70,7 @@ public static class Scenes
         sprites.broomItem = broom;
         sprites.broomPoopItem = broomPoop;
 
-        // The stand-in bowls come first, so a choosing cat measures real bowls against them.
+        // The stand-in bowls, far off, are where a choosing cat settles when no real bowl is free.
         Make("StandInFoodBowl", -100, 100, tag: "filledFoodBowls");
         Make("StandInWaterBowl", 100, 100, tag: "filledWaterBowls");
         Bowl("FoodBowl", "FoodBowl", -3, -2);
