@@ -80,8 +80,8 @@ using UnityEngine.UI;
        }
 
         // Percent to fill fraction, e.g. thirst 60 gives 0.6.
-        thirstImage.fillAmount =  ((thirst/100)*1f);
-        hungerImage.fillAmount = ((hunger/100)*1f);
+        thirstImage.fillAmount =  thirst/100;
+        hungerImage.fillAmount = hunger/100;
          
      }
    }
@@ -162,7 +162,7 @@ using UnityEngine.UI;
        currentFillAmount = hungerImage.fillAmount;
        // Uses the starting hunger percentage, not the current bar, e.g. hunger 40 with
        // MaxTimeTaken 5 gives 5 × 0.6 = 3 s.
-       TimeTaken = MaxTimeTaken * (1 -  hunger/(float)100);
+       TimeTaken = MaxTimeTaken * (1 -  hunger/100);
        ConsumingFood = true;
        return TimeTaken;
    }
@@ -172,7 +172,7 @@ using UnityEngine.UI;
        // Same as the eating path but for the thirst bar; it shares Timer and TimeTaken, and Update
        // only runs the water branch when no meal is in progress.
        currentFillAmount = thirstImage.fillAmount;
-       TimeTaken = MaxTimeTaken * (1 -  thirst/(float)100);
+       TimeTaken = MaxTimeTaken * (1 -  thirst/100);
        ConsumingWater = true;
        return TimeTaken;
    }
