@@ -62,20 +62,20 @@ public class ItemBar : MonoBehaviour
     }
 
     //Plays the object in selected in the item bar bounce animation when selected item is placed on the level section
-    public IEnumerator PlayAnim(GameObject selectedItem){
+    public IEnumerator PlayAnim(GameObject placedItem){
         
         //used to bounce during the process of removal from selecteditem to placement on the level
-         selectedItem.transform.position += Vector3.up/2;
+         placedItem.transform.position += Vector3.up/2;
           
         //plays the bounce animation
-        selectedItem.GetComponent<Animator>().SetBool("AnimActive", true);
+        placedItem.GetComponent<Animator>().SetBool("AnimActive", true);
 
         // The item bounces for 1.5 s before it is removed; only then is the selection cleared.
         yield return new WaitForSeconds(1.5f);
 
-        Destroy(selectedItem);
+        Destroy(placedItem);
         // An item spawned and held meanwhile keeps its selection.
-        if (this.selectedItem != null) yield break;
+        if (selectedItem != null) yield break;
         // Clearing selectedObject and check sends the next step back to the spawning branch.
         selectedObject = null;
         check = null;
