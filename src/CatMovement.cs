@@ -356,10 +356,10 @@ public class CatMovement : MonoBehaviour
         catAnimator.SetBool("Drinking", false);
         
         hasCatDrank = true;
-        int isStagnent = UnityEngine.Random.Range(0, 6);
+        int waterLeftRoll = UnityEngine.Random.Range(0, 6);
         SpriteRenderer spriteRenderer = destination.gameObject.GetComponent<SpriteRenderer>();
         destination.gameObject.layer = LayerMask.NameToLayer("Default");
-        if (isStagnent <= 3 && isStagnent >= 1)
+        if (waterLeftRoll <= 3 && waterLeftRoll >= 1)
         {
             if (spriteRenderer.sprite == GlobalSpriteStorage.halfEmptyWaterBowl)
             {

@@ -64,32 +64,32 @@ public class Cleaning : MonoBehaviour
 
             if (hit.collider != null && hit.collider.gameObject.layer == LayerMask.NameToLayer("Contamination"))
             {
-                GameObject foodBowl = hit.collider.gameObject;
-                string spriteName = hit.collider.gameObject.name;
+                GameObject clickedObject = hit.collider.gameObject;
+                string objectName = hit.collider.gameObject.name;
                 switch (ActiveToolID)
                 {
                     case 0:
-                        if (spriteName.Contains("FoodBowl"))
+                        if (objectName.Contains("FoodBowl"))
                         {
-                            StartCoroutine(BroomCleaning(foodBowl));
-                            foodBowl.layer = LayerMask.NameToLayer("Default");
-                            foodBowl.GetComponent<SpriteRenderer>().sprite = GlobalSpriteStorage.emptyFoodBowl;
-                            foodBowl.tag = "FoodBowl";
+                            StartCoroutine(BroomCleaning(clickedObject));
+                            clickedObject.layer = LayerMask.NameToLayer("Default");
+                            clickedObject.GetComponent<SpriteRenderer>().sprite = GlobalSpriteStorage.emptyFoodBowl;
+                            clickedObject.tag = "FoodBowl";
                         }
                         break;
                     case 1:
-                        if (spriteName.Contains("Poop"))
+                        if (objectName.Contains("Poop"))
                         {
-                            StartCoroutine(PoopCleaning(foodBowl));
+                            StartCoroutine(PoopCleaning(clickedObject));
                             Destroy(hit.collider.gameObject);
                         }
                         break;
                     case 2:
-                        if (spriteName.Contains("WaterBowl"))
+                        if (objectName.Contains("WaterBowl"))
                         {
-                            foodBowl.layer = LayerMask.NameToLayer("Default");
-                            foodBowl.GetComponent<SpriteRenderer>().sprite = GlobalSpriteStorage.emptyWaterBowl;
-                            foodBowl.tag = "WaterBowl";
+                            clickedObject.layer = LayerMask.NameToLayer("Default");
+                            clickedObject.GetComponent<SpriteRenderer>().sprite = GlobalSpriteStorage.emptyWaterBowl;
+                            clickedObject.tag = "WaterBowl";
                         }
                         break;
                 }

@@ -31,12 +31,12 @@ public class ExtraCleaningTools : MonoBehaviour
             Transform currentObjectParent = selectedObject.transform.parent;
             if (currentObjectParent != null && currentObjectParent.gameObject == extraCleaningToolsToolBar)
             {
-                Image currentSprite = selectedObject.GetComponent<Image>();
-                Image targetSprite = currentCleaningTool.GetComponent<Image>();
+                Image currentImage = selectedObject.GetComponent<Image>();
+                Image targetImage = currentCleaningTool.GetComponent<Image>();
                 currentCleaningTool.GetComponent<Cleaning>().ActiveToolID = selectedObject.GetComponent<Cleaning>().ActiveToolID;
-                if (currentSprite != null && targetSprite != null)
+                if (currentImage != null && targetImage != null)
                 {
-                    targetSprite.sprite = currentSprite.sprite;
+                    targetImage.sprite = currentImage.sprite;
                     currentCleaningTool.GetComponent<Cleaning>().CleaningToolSelected = true;
                 }
             }

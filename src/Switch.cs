@@ -39,11 +39,11 @@ public class Switch : MonoBehaviour
           Destroy(itemBar.selectedItem);
         }else{ //If the new game object is the same, the item bar handles the click again at the current mouse position
           Debug.Log("SWITCHELSE");
-          Vector2 raycastOriginSw = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-          RaycastHit2D hitSw = Physics2D.Raycast(raycastOriginSw, Vector2.zero);
+          Vector2 raycastOrigin = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+          RaycastHit2D hit = Physics2D.Raycast(raycastOrigin, Vector2.zero);
           // Uses the same point test as ItemBar's own step, so the held item moves or places
           // exactly as it would there.
-          itemBar.OnObjectClick(hitSw, raycastOriginSw);
+          itemBar.OnObjectClick(hit, raycastOrigin);
           
         }
 
